@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public enum ActionState {Idle, Walking, Punching, Hurt, Dead, Fallen};
+public enum DamageType {Punch};
+
 /// <summary>
 /// Drives one fighter each Update in a fixed order: read input, set velocity, move, animate, fade
 /// the hurt tint, then write the transform.

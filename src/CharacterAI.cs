@@ -1,4 +1,7 @@
 using UnityEngine;
+
+public enum GetBreadStates {goIn, comeOut, pose};
+
 /// <summary>
 /// Supplies button state to Character: player input normally, scripted input during cutscenes.
 /// </summary>

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum MonsterType {Penis, Vagina};
+
 public class MonsterController : MonoBehaviour {
 	public Character monsterPenisPrefab;
 	public Character monsterVaginaPrefab;

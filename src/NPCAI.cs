@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum ThinkState {Idle, Walking, Hunting};
+
 /// <summary>
 /// Drives a character by setting fake button presses each frame. Decisions happen in Think, which
 /// runs once every thinkRate seconds.

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum SceneStartSide {none, left, right};
+
 public class ScreenTransition : MonoBehaviour 
 {
     protected Renderer heroRender;
