@@ -102,13 +102,12 @@ public class MonsterAI : NPCAI
 		{
 			if (hasAttacked)
 			{
-				// The counter is not reset on either flip, so after the first change it exceeds
-				// angryRate at once and the state changes on the next qualifying frame.
 				angryCounter += Time.deltaTime;
 				
 				if (angryCounter > angryRate)
 				{
 					isAngry = false;
+					angryCounter = 0;
 				}
 			}
 			
@@ -121,6 +120,7 @@ public class MonsterAI : NPCAI
 			{
 				isAngry = true;
 				hasAttacked = false;
+				angryCounter = 0;
 			}
 		}
 	}

@@ -27,6 +27,7 @@ public class NPC : Character {
 			Debug.Log (" JOSTLED!");
 			lastSpeechTime = Time.time + Random.value;
 			CreateSpeechBubble();
+			InfoCarrier.AddJostle();
 		}
 	}
 

@@ -10,7 +10,7 @@ public class TimeController : MonoBehaviour {
 	}
 	
 	public static void TimeStutter(float t) {
-		Time.timeScale = 0.2f;
+		Time.timeScale = t;
 	}
 		
 	// Use this for initialization
