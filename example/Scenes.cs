@@ -52,8 +52,6 @@ public static class Scenes {
 	/// What every play scene has, the hero standing at heroX, heroY.
 	/// </summary>
 	static void PlayScene(float heroX, float heroY) {
-		Make("BattleField", 0f, 0f).AddComponent<BattleField>();
-
 		EffectsController effects = Make("EffectsController", 0f, 0f).AddComponent<EffectsController>();
 		GameObject blood = Make("BloodParticles", 0f, 0f);
 		effects.bloodParticles = blood.AddComponent<ParticleEmitter>();
@@ -70,12 +68,13 @@ public static class Scenes {
 		GameObject music = Make("Sound", 0f, 0f);
 		Sound sound = music.AddComponent<Sound>();
 		sound.playAutomatically = true;
-		sound.playDelay = 1f;
 		sound.happyMusic = Clip("HappyMusic", 60f);
 		sound.fightingMusic = Clip("FightingMusic", 60f);
 		sound.epicMusic = Clip("EpicMusic", 60f);
 		sound.shockAndHorrorClip = Clip("ShockAndHorror", 2f);
 		sound.audioLowPass = music.AddComponent<AudioLowPassFilter>();
+		// After the music starts, so that the field's fight music for a carried-on threat wins.
+		Make("BattleField", 0f, 0f).AddComponent<BattleField>();
 
 		Make("TimeController", 0f, 0f).AddComponent<TimeController>();
 		GameObject titleHolder = Make("TitleController", 0f, 0f);
@@ -107,7 +106,7 @@ public static class Scenes {
 		maskCamera.AddComponent<RenderTextureFullSize>().anplifyColorsTransform = mainCamera.transform;
 
 		GameObject hero = Make("Hero", heroX, heroY);
-		Character character = Person<Character>(hero, 0.6f);
+		Character character = Person<Character>(hero, 0.3f);
 		character.isHero = true;
 		character.canJostle = true;
 		character.health = 5;

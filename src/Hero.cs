@@ -27,6 +27,10 @@ public class Hero : MonoBehaviour {
         ((Character)gameObject.GetComponent(typeof(Character))).x = transform.position.x + 1f * facingDirection;
         ((Character)gameObject.GetComponent(typeof(Character))).y = -0.7f;
         ((Character)gameObject.GetComponent(typeof(Character))).SetFacingDirection(facingDirection);
+        // Coming home through the right edge with the bread wins the game.
+        if (sceneStartSide == SceneStartSide.right && InfoCarrier.GetInstance().gotMcGuffin) {
+          GetComponent<CharacterAI>().WonGame();
+        }
       }
     }
   }

@@ -181,9 +181,12 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Starts from the same seed every run, so that a typed run plays out the same again.
+	/// </summary>
 	public static class Random
 	{
-		static System.Random generator = new System.Random();
+		static System.Random generator = new System.Random(1);
 
 		/// <summary>
 		/// Setting the seed makes the numbers that follow repeat.
