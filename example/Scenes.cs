@@ -40,7 +40,7 @@ public static class Scenes {
 		for (int i = 0; i < 3; i++) {
 			Vector2 place = NPC_LineAI.linePositions[i];
 			GameObject go = Make("InLine" + i, place.x, place.y);
-			Person<NPC>(go, 0.3f);
+			Person<NPC>(go, 0.15f, 0.1f);
 			go.AddComponent<NPC_LineAI>().linePos = i;
 		}
 		Wanderer(-8f, -1.5f);
@@ -106,7 +106,7 @@ public static class Scenes {
 		maskCamera.AddComponent<RenderTextureFullSize>().anplifyColorsTransform = mainCamera.transform;
 
 		GameObject hero = Make("Hero", heroX, heroY);
-		Character character = Person<Character>(hero, 0.3f);
+		Character character = Person<Character>(hero, 0.15f, 0.3f);
 		character.isHero = true;
 		character.canJostle = true;
 		character.health = 5;
@@ -153,13 +153,13 @@ public static class Scenes {
 
 	static void Wanderer(float x, float y) {
 		GameObject go = Make("Passer-by", x, y);
-		Person<NPC>(go, 0.3f);
+		Person<NPC>(go, 0.15f, 0.1f);
 		go.AddComponent<NPCAI>();
 	}
 
 	static Character Monster(string name, MonsterType type) {
 		GameObject go = Host.Prefab(name);
-		Monster monster = Person<Monster>(go, 0.3f);
+		Monster monster = Person<Monster>(go, 0.15f, 0.1f);
 		monster.xSpeed = 4f;
 		monster.verticalExplosion = type == MonsterType.Penis;
 		monster.horizontalExplosion = type == MonsterType.Vagina;
@@ -170,7 +170,7 @@ public static class Scenes {
 	/// <summary>
 	/// A fighter on the Characters layer: its collider and renderer match its radii.
 	/// </summary>
-	static T Person<T>(GameObject go, float xRadius) where T : Character {
+	static T Person<T>(GameObject go, float xRadius, float yRadius) where T : Character {
 		go.layer = LayerMask.NameToLayer("Characters");
 		Sprite sprite = go.AddComponent<Sprite>();
 		sprite.pixelDimensions = new Vector2(256f, 256f);
@@ -187,10 +187,11 @@ public static class Scenes {
 			character.xSpeed = 3f;
 		}
 		character.xRadius = xRadius;
+		character.yRadius = yRadius;
 		character.soundHolder = sounds;
 		character.hurtColors = new Texture[] { Art("HurtLight"), Art("HurtMid"), Art("HurtDark") };
-		Drawn(go, 2f * xRadius, 2f * character.yRadius);
-		go.AddComponent<Collider>().size = new Vector3(2f * xRadius, 2f * character.yRadius, 0f);
+		Drawn(go, 2f * xRadius, 2f * yRadius);
+		go.AddComponent<Collider>().size = new Vector3(2f * xRadius, 2f * yRadius, 0f);
 		return character;
 	}
 

@@ -272,7 +272,7 @@ public class BattleField : MonoBehaviour {
 			Object[] npcs = FindObjectsOfType(typeof(NPC));
 			// Threat 3 with 20 NPCs gives floor(0.3 * 20) = 6 NPCs killed.
 			int npcsKill = Mathf.FloorToInt(InfoCarrier.GetInstance().threatLevel / 10.0f * (float)npcs.Length);
-			for(int i = 0; i < npcsKill; i ++)
+			for(int i = 0; i < npcsKill && i < npcs.Length; i ++)
 			{
 				Debug.Log("Kill Some NPCs! " + npcsKill);
 				((NPC)npcs[i]).Damage(DamageType.Punch, 0.0f, 0.0f);

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static void Start(string level)
 		{
 			foreach (GameObject go in objects.ToArray())
-				DestroyNow(go);
+				go.kept = false;
 			destroys.Clear();
 			pendingLevel = null;
 			Time.time = 0f;
@@ -91,17 +91,20 @@ namespace UnityEngine
 			{
 				string level = pendingLevel;
 				pendingLevel = null;
-				foreach (GameObject go in objects.ToArray())
-				{
-					if (!go.kept)
-						DestroyNow(go);
-				}
 				Load(level);
 			}
 		}
 
+		/// <summary>
+		/// Destroys every object not kept by DontDestroyOnLoad, then builds the level.
+		/// </summary>
 		internal static void Load(string level)
 		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (!go.kept)
+					DestroyNow(go);
+			}
 			Application.loadedLevelName = level;
 			loading = true;
 			builders[level]();
@@ -170,13 +173,14 @@ namespace UnityEngine
 			}
 			if (method != null)
 			{
+				// As in the engine, a script's exception is logged and the frame goes on.
 				try
 				{
 					method.Invoke(c, null);
 				}
 				catch (TargetInvocationException e)
 				{
-					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+					Debug.LogError(e.InnerException);
 				}
 			}
 		}
