@@ -67,16 +67,11 @@ namespace UnityEngine
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 
-		public float magnitude
-		{
-			get { return (float)Math.Sqrt(x * x + y * y + z * z); }
-		}
-
 		public Vector3 normalized
 		{
 			get
 			{
-				float m = magnitude;
+				float m = (float)Math.Sqrt(x * x + y * y + z * z);
 				return m > 1E-05f ? this / m : zero;
 			}
 		}
@@ -96,11 +91,6 @@ namespace UnityEngine
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
 
-		public static Vector3 operator *(float d, Vector3 a)
-		{
-			return a * d;
-		}
-
 		public static Vector3 operator /(Vector3 a, float d)
 		{
 			return new Vector3(a.x / d, a.y / d, a.z / d);
@@ -109,16 +99,6 @@ namespace UnityEngine
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			return a + (b - a) * Mathf.Clamp01(t);
-		}
-
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
 	}
 

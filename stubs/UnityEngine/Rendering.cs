@@ -53,7 +53,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		/// <summary>
 		/// Set by the host: the size of the drawn box at a scale of 1.
 		/// </summary>
