@@ -7,23 +7,14 @@ using UnityEngine;
 public class InputReader {
 	
 	public static void GetInput(int controllerID, ref bool up, ref bool down, ref bool left, ref bool right, ref bool fire, ref bool buttonJump, ref bool special, ref bool highFive) {
-		if (controllerID == 0) {
-			up = Input.GetKey(HeroController.keyPlayer1Up);
-			down = Input.GetKey(HeroController.keyPlayer1Down);
-			left = Input.GetKey(HeroController.keyPlayer1Left);
-			right = Input.GetKey(HeroController.keyPlayer1Right);
-			fire = Input.GetKey(HeroController.keyPlayer1Fire);
-			special = Input.GetKey(HeroController.keyPlayer1Special);
-			highFive = Input.GetKey(HeroController.keyPlayer1HighFive);
-		} else {
-			up = Input.GetKey(HeroController.keyPlayer2Up);
-			down = Input.GetKey(HeroController.keyPlayer2Down);
-			left = Input.GetKey(HeroController.keyPlayer2Left);
-			right = Input.GetKey(HeroController.keyPlayer2Right);
-			fire = Input.GetKey(HeroController.keyPlayer2Fire);
-			special = Input.GetKey(HeroController.keyPlayer2Special);
-			highFive = Input.GetKey(HeroController.keyPlayer2HighFive);
-		}
+		bool playerOne = controllerID == 0;
+		up = Input.GetKey(playerOne ? HeroController.keyPlayer1Up : HeroController.keyPlayer2Up);
+		down = Input.GetKey(playerOne ? HeroController.keyPlayer1Down : HeroController.keyPlayer2Down);
+		left = Input.GetKey(playerOne ? HeroController.keyPlayer1Left : HeroController.keyPlayer2Left);
+		right = Input.GetKey(playerOne ? HeroController.keyPlayer1Right : HeroController.keyPlayer2Right);
+		fire = Input.GetKey(playerOne ? HeroController.keyPlayer1Fire : HeroController.keyPlayer2Fire);
+		special = Input.GetKey(playerOne ? HeroController.keyPlayer1Special : HeroController.keyPlayer2Special);
+		highFive = Input.GetKey(playerOne ? HeroController.keyPlayer1HighFive : HeroController.keyPlayer2HighFive);
 		buttonJump = false;
 	}
 }

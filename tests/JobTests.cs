@@ -309,8 +309,7 @@ public class JobTests {
 		Play.Start("Home");
 		Play.Run(1);
 		Character hero = Play.Hero;
-		MonsterController controller = Play.Find<MonsterController>("MonsterController");
-		Character monster = (Character)Object.Instantiate(controller.monsterPenisPrefab, new Vector3(hero.x - 2f, hero.y, 0f), Quaternion.identity);
+		Character monster = Play.NewMonster(MonsterType.Penis, hero.x - 2f, hero.y);
 		MonsterAI ai = monster.GetComponent<MonsterAI>();
 		float start = Time.time, calm = -1f, attack = -1f, angry = -1f;
 		for (int i = 0; i < 1200 && angry < 0f; i++) {
@@ -335,8 +334,7 @@ public class JobTests {
 		Play.Start("Home");
 		Play.Run(1);
 		Character hero = Play.Hero;
-		MonsterController controller = Play.Find<MonsterController>("MonsterController");
-		Monster upright = (Monster)Object.Instantiate(controller.monsterPenisPrefab, new Vector3(0f, -1f, 0f), Quaternion.identity);
+		Monster upright = Play.NewMonster(MonsterType.Penis, 0f, -1f);
 		Play.Put(hero, 0f, -0.4f);
 		Play.Run(1);
 		upright.Damage(DamageType.Punch, 0f, 0f);
@@ -345,7 +343,7 @@ public class JobTests {
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(Puff)).Length);
 		Assert.True(Play.Find<ParticleEmitter>("BloodParticles").particles.Length >= 60);
 		Assert.Equal(1, Play.Playing("Explode"));
-		Monster sideways = (Monster)Object.Instantiate(controller.monsterVaginaPrefab, new Vector3(0f, -1f, 0f), Quaternion.identity);
+		Monster sideways = Play.NewMonster(MonsterType.Vagina, 0f, -1f);
 		Play.Put(hero, -0.8f, -1f);
 		Play.Run(1);
 		sideways.Damage(DamageType.Punch, 0f, 0f);

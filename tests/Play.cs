@@ -56,6 +56,15 @@ static class Play {
 		return (NPC)UnityEngine.Object.FindObjectsOfType(typeof(NPC))[index];
 	}
 
+	/// <summary>
+	/// A monster from the scene's MonsterController's prefab, put into the scene as the game does.
+	/// </summary>
+	public static Monster NewMonster(MonsterType type, float x, float y) {
+		MonsterController controller = Find<MonsterController>("MonsterController");
+		Character prefab = type == MonsterType.Penis ? controller.monsterPenisPrefab : controller.monsterVaginaPrefab;
+		return (Monster)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0f), Quaternion.identity);
+	}
+
 	public static void Put(Character character, float x, float y) {
 		character.x = x;
 		character.y = y;

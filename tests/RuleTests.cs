@@ -203,8 +203,7 @@ public class RuleTests {
 
 	static float WindUp(int threat) {
 		Character hero = StartHome();
-		MonsterController controller = Play.Find<MonsterController>("MonsterController");
-		Character monster = (Character)Object.Instantiate(controller.monsterPenisPrefab, new Vector3(hero.x - 0.5f, hero.y, 0f), Quaternion.identity);
+		Character monster = Play.NewMonster(MonsterType.Penis, hero.x - 0.5f, hero.y);
 		monster.GetComponent<MonsterAI>().isAngry = true;
 		InfoCarrier.GetInstance().threatLevel = threat;
 		for (int i = 0; i < 600 && monster.actionState != ActionState.Punching; i++) {
