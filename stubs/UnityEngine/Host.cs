@@ -68,15 +68,13 @@ namespace UnityEngine
 					Send(b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in live)
+			foreach (string message in new[] { "Update", "LateUpdate" })
 			{
-				if (b.started && IsLive(b))
-					Send(b, "Update");
-			}
-			foreach (MonoBehaviour b in live)
-			{
-				if (b.started && IsLive(b))
-					Send(b, "LateUpdate");
+				foreach (MonoBehaviour b in live)
+				{
+					if (b.started && IsLive(b))
+						Send(b, message);
+				}
 			}
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
 			{
@@ -118,9 +116,9 @@ namespace UnityEngine
 		static List<MonoBehaviour> Live()
 		{
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
+			foreach (GameObject go in objects)
 			{
-				foreach (Component c in go.components.ToArray())
+				foreach (Component c in go.components)
 				{
 					if (c is MonoBehaviour)
 						live.Add((MonoBehaviour)c);
