@@ -14,6 +14,8 @@ public class BattleField : MonoBehaviour {
 	void Awake()
 	{
 		characters = new List<Character>();
+		// The queue is counted again by its people's Starts, which run after every Awake.
+		NPC_LineAI.numInLine = 0;
 		// Bitmask of both layers, so the raycasts in Jostle hit characters and walls alike.
 		cLayer = 1 << LayerMask.NameToLayer("Characters") | 1 << LayerMask.NameToLayer("Walls");
 	}

@@ -192,6 +192,17 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void QueueCountsAgainWhenTheStreetIsLoadedAgain() {
+		Play.Start("Street");
+		Play.Run(60);
+		Application.LoadLevel("Street");
+		Play.Run(1);
+		Assert.Equal(3, NPC_LineAI.numInLine);
+		Play.Run(28 * 60 + 5);
+		Assert.True(InfoCarrier.GetInstance().freeMcGugffin);
+	}
+
+	[Fact]
 	public void OppositeKeysCancel() {
 		Character hero = StartHome();
 		float x = hero.x, y = hero.y;
