@@ -420,8 +420,8 @@ public class Sound : MonoBehaviour
 		source.dopplerLevel = 0.1f;
 		source.bypassReverbZones = bypassReverb;
 		
-		// remove after clip has ended
-		Destroy(obj, clip.length);
+		// remove after the delay and the clip, played at its pitch, have ended
+		Destroy(obj, delay + clip.length / source.pitch);
 		
 		return source;
 		

@@ -264,9 +264,9 @@ public class RuleTests {
 		Play.Run(60);
 		Assert.Equal(0.75f, music.pitch, 3);
 		Assert.Equal(312.5f, filter.cutoffFrequency, 0);
-		AudioSource shot = Sound.GetInstance().PlayAudioClip(AudioClip.Create("Shot", 44100 / 2, 1, 44100, false), Vector3.zero, 1f);
+		AudioSource shot = Sound.GetInstance().PlayAudioClip(AudioClip.Create("Shot", 44100 / 2, 1, 44100, false), Vector3.zero, 1f, 1f, true, 0.25f);
 		Assert.Equal(0.5f, shot.pitch);
-		Play.Run(25);
+		Play.Run(70);
 		Assert.False(shot == null);
 		Play.Run(10);
 		Assert.True(shot == null);
