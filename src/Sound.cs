@@ -242,7 +242,8 @@ public class Sound : MonoBehaviour
 				music.clip = fightingMusic;
 				// This compounds on every fight start, so volume goes 0.2, then 0.08, then 0.032.
 				volumeMusic *= 0.4f;
-				music.Play();
+				if(MusicEnabled)
+					music.Play();
 				Debug.Log (" PLAPLYPL PMusic Volumme " +  music.volume);
 			}
 		}

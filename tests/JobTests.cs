@@ -466,6 +466,9 @@ public class JobTests {
 		Sound.MusicEnabled = false;
 		Assert.False(Music.isPlaying);
 		Assert.Equal(0, PlayerPrefs.GetInt("Options_MusicEnabled", 1));
+		Sound.GetInstance().FadeToFightMusic();
+		Play.Run(4 * 60);
+		Assert.False(Music.isPlaying);
 		Sound.MusicEnabled = true;
 		Assert.True(Music.isPlaying);
 	}
