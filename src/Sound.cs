@@ -196,8 +196,8 @@ public class Sound : MonoBehaviour
 					music.Stop();
 			}
 			
-			// fade in music
-			else if(music.volume < volumeMusic)
+			// fade in music, unless a dim is in progress
+			else if(musicDimTime <= 0 && music.volume < volumeMusic)
 				music.volume = Mathf.Clamp(music.volume + Mathf.Clamp(Time.deltaTime, 0.0333f, 0.045f), 0, volumeMusic);
 		}
 		
