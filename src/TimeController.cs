@@ -30,7 +30,7 @@ public class TimeController : MonoBehaviour {
 		
 		// Debug toggle: F1 holds slow motion at 0.1, or snaps back to 1.
 		if (Input.GetKeyDown(KeyCode.F1)) {
-			if (Time.timeScale < 1) {
+			if (targetTimeScale < 1) {
 				Time.timeScale = 1;
 				targetTimeScale = 1;
 			} else {
