@@ -43,9 +43,19 @@ public class RenderTextureFullSize : MonoBehaviour {
 			screenWidth = Screen.width;
 			screenHeight= Screen.height;
 		
-			// create a new render texture
+			// create a new render texture for the camera and the masks on the old one, and release the old one
 			RenderTexture myRenderTexture = camera.targetTexture;
-			myRenderTexture = new RenderTexture(Screen.width, Screen.height, 16);
+			if(myRenderTexture != null)
+			{
+				camera.targetTexture = new RenderTexture(Screen.width, Screen.height, 16);
+				AmplifyColorEffect[] ace = anplifyColorsTransform.GetComponents<AmplifyColorEffect>();
+				for(int i = 0; i < ace.Length; i++)
+				{
+					if(ace[i].MaskTexture == myRenderTexture)
+						ace[i].MaskTexture = camera.targetTexture;
+				}
+				myRenderTexture.Release();
+			}
 		}
 	}
 }

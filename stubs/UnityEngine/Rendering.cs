@@ -34,6 +34,13 @@ namespace UnityEngine
 			: this(width, height, depth)
 		{
 		}
+
+		/// <summary>
+		/// Nothing is drawn, so there is nothing to free.
+		/// </summary>
+		public void Release()
+		{
+		}
 	}
 
 	public class Material : Object
