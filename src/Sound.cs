@@ -487,7 +487,7 @@ public class Sound : MonoBehaviour
 				currentPitch += Time.deltaTime * 0.5f;
 				if(currentPitch >= desiredPitch)
 				{
-					shiftingPitch = true;
+					shiftingPitch = false;
 					currentPitch = desiredPitch;
 				}
 			}
@@ -497,7 +497,7 @@ public class Sound : MonoBehaviour
 				currentPitch -= Time.deltaTime * 0.5f;
 				if(currentPitch <= desiredPitch)
 				{
-					shiftingPitch = true;
+					shiftingPitch = false;
 					currentPitch = desiredPitch;
 				}
 			}
