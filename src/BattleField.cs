@@ -90,7 +90,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x + xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -103,7 +103,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x + xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -116,7 +116,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x + xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -133,7 +133,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x - xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -146,7 +146,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x - xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -159,7 +159,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						xIT = hit.point.x - jostler.x - xR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -177,7 +177,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y - yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -190,7 +190,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y - yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -203,7 +203,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y - yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 					diff = hit.collider.transform.position - jostler.transform.position;
@@ -220,7 +220,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y + yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 				}
@@ -232,7 +232,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y + yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 				}
@@ -244,7 +244,7 @@ public class BattleField : MonoBehaviour {
 					if(!onlyJostleWalls || hit.collider.GetComponent<Character>() == null)
 						yIT = hit.point.y - jostler.y + yR;
 					if(mustJostle)
-						ret = JostleCollider(hit.collider, xI, yI);
+						ret |= JostleCollider(hit.collider, xI, yI);
 					else
 						ret = true;
 				}
