@@ -305,7 +305,8 @@ public class Sound : MonoBehaviour
 		{	
 			music.clip = happyMusic;
 			music.volume = 0.01f;
-			music.Play();
+			if(MusicEnabled)
+				music.Play();
 			volumeMusic = Mathf.Clamp(volumeMusic, 0, 0.25f);
 			fading = false;
 		}
@@ -318,7 +319,8 @@ public class Sound : MonoBehaviour
 		{
 			music.clip = happyMusic;
 			music.volume = 0.01f;
-			music.Play();
+			if(MusicEnabled)
+				music.Play();
 			
 			// The 0.25 cap scales with the same multiplier.
 			volumeMusic = Mathf.Clamp(volumeMusic * musicVolumeM, 0, 0.25f * musicVolumeM);

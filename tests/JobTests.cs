@@ -471,6 +471,8 @@ public class JobTests {
 		Sound.GetInstance().FadeToFightMusic();
 		Play.Run(4 * 60);
 		Assert.False(Music.isPlaying);
+		Sound.GetInstance().FadeInMusic();
+		Assert.False(Music.isPlaying);
 		Sound.MusicEnabled = true;
 		Assert.True(Music.isPlaying);
 	}
