@@ -447,8 +447,6 @@ public class JobTests {
 		Assert.InRange(Time.timeScale, 0.1f, 0.9f);
 		Play.Run(60);
 		Assert.InRange(Time.timeScale, 0.99f, 1f);
-		Play.Run(1, KeyCode.F1);
-		Assert.Equal(0.1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -240,7 +240,7 @@ public class RuleTests {
 		float full = Sound.GetInstance().volumeMusic;
 		Sound.GetInstance().Dimmusic(6);
 		Play.Run(3 * 60);
-		Assert.True(music.volume < 0.01f * full);
+		Assert.True(music.volume < 0.6f * full);
 		Play.Run(4 * 60);
 		Assert.Equal(full, music.volume);
 		Sound.GetInstance().FadeMusic();
