@@ -231,12 +231,10 @@ public class Character : MonoBehaviour {
     if (special) {
       if (InfoCarrier.GetInstance().gotMcGuffin) {
         frameRate = 0.0670f;
-        int n8 = 7;
-        sprite.SetLowerLeftPixel(n8 * pixelsWidth, pixelsHeight * 3);
+        sprite.SetLowerLeftPixel(7 * pixelsWidth, pixelsHeight * 3);
       } else {
         frameRate = 0.0670f;
-        int n8 = 6;
-        sprite.SetLowerLeftPixel(n8 * pixelsWidth, pixelsHeight * 3);
+        sprite.SetLowerLeftPixel(6 * pixelsWidth, pixelsHeight * 3);
       }
     } else {
       int n = 0;
@@ -358,7 +356,7 @@ public class Character : MonoBehaviour {
   }
 
   void PunchEffects() {
-    ScreenShake.Shake(((float)facingDirection > 0f) ? ScreenShakeType.Right : ScreenShakeType.Left, 1f);
+    ScreenShake.Shake((facingDirection > 0) ? ScreenShakeType.Right : ScreenShakeType.Left, 1f);
     // The stutter is 2/40 = 0.05.
     TimeController.TimeStutter(2/40f);
     EffectsController.CreateRedBlob(x + facingDirection *(xRadius + 0.6f), y + 0.4f);
@@ -433,7 +431,7 @@ public class Character : MonoBehaviour {
     // otherwise; pitch is random between 0.8 and 1.1.
     if (actionState != ActionState.Dead)
     {
-        if (!(soundHolder == null))
+        if (soundHolder != null)
         {
             Sound.GetInstance().PlaySoundEffectAt(soundHolder.deathSounds, 0.32f + (isHero ? 0.5f : 0.3f), transform.position, 0.8f + (UnityEngine.Random.value * 0.3f));
         }
