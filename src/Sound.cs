@@ -70,7 +70,7 @@ public class Sound : MonoBehaviour
 	protected float desiredPitch = 1;
 	protected float currentPitch = 1;
 
-	protected float pitchShitDuration;
+	protected float pitchShiftDuration;
  	 	
 	// initialization
 	void Awake()
@@ -445,7 +445,7 @@ public class Sound : MonoBehaviour
 	{
 		instance.desiredPitch = p;
 		instance. shiftingPitch = true;
-		instance.pitchShitDuration = duration;
+		instance.pitchShiftDuration = duration;
 	}
 	
 	public static void SetPitchSudden(float p, float duration)
@@ -457,7 +457,7 @@ public class Sound : MonoBehaviour
 		
 		instance.desiredPitch = p;
 		instance. shiftingPitch = true;
-		instance.pitchShitDuration = duration;
+		instance.pitchShiftDuration = duration;
 	}
 	
 	public static void SetPitch(float p)
@@ -468,10 +468,10 @@ public class Sound : MonoBehaviour
 	
 	protected void RunPitch()
 	{
-		if(pitchShitDuration > 0)
+		if(pitchShiftDuration > 0)
 		{
-			pitchShitDuration -= Time.deltaTime;
-			if(pitchShitDuration <= 0)
+			pitchShiftDuration -= Time.deltaTime;
+			if(pitchShiftDuration <= 0)
 			{
 				// When the duration runs out, pitch glides back to 1.
 				SetPitch(1);
