@@ -20,7 +20,7 @@ public class NPCAI : CharacterAI {
 	
 	protected List<Vector2> patrolPoints;
 	
-	protected int currentPatralIndex = 0;
+	protected int currentPatrolIndex = 0;
 	
 	public float thinkCounter = 0;
 	
@@ -162,7 +162,7 @@ public class NPCAI : CharacterAI {
 		if(patrolPoints.Count > 0)
 		{
 			// The modulo wraps the ever-growing index, so the patrol loops forever.
-			currentTarget = patrolPoints[currentPatralIndex % patrolPoints.Count];
+			currentTarget = patrolPoints[currentPatrolIndex % patrolPoints.Count];
 		}else
 		{
 			Debug.LogError("No Patrol!!");
@@ -208,7 +208,7 @@ public class NPCAI : CharacterAI {
 		// 0.5 to 1s.
 		if(thinkCount % 2 == 0)
 		{
-			currentPatralIndex ++;
+			currentPatrolIndex ++;
 			SetCurrentTarget();
 			
 			thinkState = ThinkState.Walking;
