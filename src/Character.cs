@@ -410,7 +410,7 @@ public class Character : MonoBehaviour {
     // and decays in RunHurt.
     this.xI = xI*0.2f;
     this.yI = yI*0.2f;
-    EffectsController.EmittBlood(x, y, 0.1f, 0.4f, 24, xI*0.3f, 1f, 1.5f );
+    EffectsController.EmitBlood(x, y, 0.1f, 0.4f, 24, xI*0.3f, 1f, 1.5f );
     health--;
     if (health <= 0) {
       Death();

@@ -31,7 +31,7 @@ public class EffectsController : MonoBehaviour {
 		Instantiate(instance.blobRed, new Vector3(x, y, 0f), Quaternion.identity);
 	}
 	
-	public static void EmittBlood(float x, float y, float radius, float elevation, int count, float xI, float yI, float force)
+	public static void EmitBlood(float x, float y, float radius, float elevation, int count, float xI, float yI, float force)
 	{
 		for(int i = 0; i < count; i ++)
 		{

@@ -58,7 +58,7 @@ public class Monster : Character {
       EffectsController.ExplodeGutsVertical(x, y);
       BattleField.Punch(this, DamageType.Punch, x, y + 0.6f, 0.3f, 0.7f, 0, 1);
       BattleField.Punch(this, DamageType.Punch, x, y - 0.6f,0.3f, 0.7f, 0, 1);
-      EffectsController.EmittBlood(x, y - 0f, 0.15f, 0.2f, 60, 0f, 2.5f, 5.0f);
+      EffectsController.EmitBlood(x, y - 0f, 0.15f, 0.2f, 60, 0f, 2.5f, 5.0f);
       Sound.GetInstance().PlaySoundEffectAt(soundHolder.explodeSounds, 0.5f, transform.position);
     }
     // The horizontal burst lands 0.8 behind the monster and pushes away from its facing.
@@ -66,7 +66,7 @@ public class Monster : Character {
       Debug.Log("Horitiiooiosid " + facingDirection);
       EffectsController.ExplodeGutsHorizontal(-facingDirection, x, y);
       BattleField.Punch(this, DamageType.Punch, x-facingDirection*0.8f, y, 0.8f, 0.2f, -facingDirection * 2, 0);
-      EffectsController.EmittBlood(x - facingDirection * 0.2f, y - 0f, 0.15f, 0.2f, 60, -facingDirection * 6.0f, 1.5f, 3.0f);
+      EffectsController.EmitBlood(x - facingDirection * 0.2f, y - 0f, 0.15f, 0.2f, 60, -facingDirection * 6.0f, 1.5f, 3.0f);
       Sound.GetInstance().PlaySoundEffectAt(soundHolder.explodeSounds, 0.5f, transform.position);
     }
   }

@@ -521,7 +521,7 @@ public class JobTests {
 		Play.Start("Home");
 		Play.Run(1);
 		ParticleEmitter blood = Play.Find<ParticleEmitter>("BloodParticles");
-		EffectsController.EmittBlood(1f, 2f, 0.1f, 0.4f, 24, 3f, 1f, 1.5f);
+		EffectsController.EmitBlood(1f, 2f, 0.1f, 0.4f, 24, 3f, 1f, 1.5f);
 		Particle[] particles = blood.particles;
 		Assert.Equal(24, particles.Length);
 		particles[0].velocity = new Vector3(1f, 1f, 5f);
