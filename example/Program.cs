@@ -71,7 +71,7 @@ public static class Program {
 		                        character.facingDirection, cell.x / 256, cell.y / 256);
 		status += string.Format(" threat={0} jostles={1} bread={2}/free={3} characters={4} title={5}",
 		                        info.threatLevel, info.jostleCount, info.gotMcGuffin ? "taken" : "no",
-		                        info.freeMcGugffin ? "yes" : "no", standing, title);
+		                        info.freeMcGuffin ? "yes" : "no", standing, title);
 		status += string.Format(" music={0}@{1:F2} timeScale={2:F2}",
 		                        music.isPlaying ? music.clip.name : "-", music.pitch, Time.timeScale);
 		return status;

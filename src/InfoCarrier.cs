@@ -9,7 +9,7 @@ public class InfoCarrier : MonoBehaviour
     public SceneStartSide sceneStartSide;
     public int threatLevel;
     public bool gotMcGuffin;
-    public bool freeMcGugffin;
+    public bool freeMcGuffin;
     public bool wonGame;
     public int jostleCount;
     public int screenCount;
@@ -37,7 +37,7 @@ public class InfoCarrier : MonoBehaviour
         instance.jostleCount = 0;
         instance.threatLevel = 0;
         instance.gotMcGuffin = false;
-        instance.freeMcGugffin = false;
+        instance.freeMcGuffin = false;
         instance.sceneStartSide = SceneStartSide.none;
         instance.startCutscene = true;
     }

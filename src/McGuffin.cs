@@ -38,7 +38,7 @@ public class McGuffin : MonoBehaviour
           && Vector2.Distance(heroTrans.position, transform.position) < 0.25f)
         {
             // The item is free only while threat is zero; unpaid, the hero is pushed 5.5 down.
-            if(InfoCarrier.GetInstance().freeMcGugffin)
+            if(InfoCarrier.GetInstance().freeMcGuffin)
             {
                 if(InfoCarrier.GetInstance().threatLevel <= 0)
                 {

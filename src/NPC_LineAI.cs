@@ -9,7 +9,7 @@ class NPC_LineAI : NPCAI
 {
 
 	/// <summary>
-	/// Shared by all instances; BattleField.Awake sets it back to 0 as each scene wakes. When it reaches 0, freeMcGugffin is set.
+	/// Shared by all instances; BattleField.Awake sets it back to 0 as each scene wakes. When it reaches 0, freeMcGuffin is set.
 	/// </summary>
 	public static int numInLine = 0;
 	public static List<Vector2> linePositions = new List<Vector2>(){new Vector2(0.2f, 1.5f), new Vector2(-1f, 0.3f), new Vector2(-1.75f, 0.3f), new Vector2(-2.5f, 0.3f), new Vector2(-3.25f, 0.3f)};
@@ -100,7 +100,7 @@ class NPC_LineAI : NPCAI
 					{
 						Debug.Log ("McGUFFIN FREE!!!!");
 					
-						InfoCarrier.GetInstance().freeMcGugffin = true;
+						InfoCarrier.GetInstance().freeMcGuffin = true;
 					}
 				}
 			}

@@ -212,11 +212,11 @@ public class JobTests {
 		Assert.True(second.inLine);
 		Play.Run(15);
 		Assert.False(second.inLine);
-		Assert.False(InfoCarrier.GetInstance().freeMcGugffin);
+		Assert.False(InfoCarrier.GetInstance().freeMcGuffin);
 		Play.Run(10 * 60);
 		Assert.False(third.inLine);
 		Assert.Equal(0, NPC_LineAI.numInLine);
-		Assert.True(InfoCarrier.GetInstance().freeMcGugffin);
+		Assert.True(InfoCarrier.GetInstance().freeMcGuffin);
 	}
 
 	[Fact]
@@ -230,7 +230,7 @@ public class JobTests {
 		Play.Run(1);
 		Assert.Equal(0f, open.localScale.x);
 		Assert.Equal(1f, closed.localScale.x);
-		InfoCarrier.GetInstance().freeMcGugffin = true;
+		InfoCarrier.GetInstance().freeMcGuffin = true;
 		Vector3 door = GameObject.Find("Bread").transform.position;
 		Play.Put(Play.Hero, door.x, door.y);
 		Play.Run(1);
@@ -573,7 +573,7 @@ public class JobTests {
 		InfoCarrier info = InfoCarrier.GetInstance();
 		info.threatLevel = 2;
 		info.jostleCount = 4;
-		info.gotMcGuffin = info.freeMcGugffin = info.wonGame = true;
+		info.gotMcGuffin = info.freeMcGuffin = info.wonGame = true;
 		Application.LoadLevel("Street");
 		Play.Run(1);
 		Assert.Same(info, InfoCarrier.GetInstance());
@@ -581,7 +581,7 @@ public class JobTests {
 		Assert.Equal(4, info.jostleCount);
 		info.Reset();
 		Assert.Equal(0, info.threatLevel + info.jostleCount);
-		Assert.False(info.gotMcGuffin || info.freeMcGugffin);
+		Assert.False(info.gotMcGuffin || info.freeMcGuffin);
 		Assert.Equal(SceneStartSide.none, info.sceneStartSide);
 		Assert.True(info.startCutscene && info.wonGame);
 		Assert.Equal(2, info.screenCount);

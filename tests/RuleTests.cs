@@ -111,7 +111,7 @@ public class RuleTests {
 		Assert.Equal(1, Play.Playing("Boo"));
 		Assert.Null(GameObject.Find("TitleBackOfTheLine"));
 		InfoCarrier info = InfoCarrier.GetInstance();
-		info.freeMcGugffin = true;
+		info.freeMcGuffin = true;
 		info.threatLevel = 1;
 		Play.Put(hero, door.x, door.y);
 		Play.Run(1);
@@ -199,7 +199,7 @@ public class RuleTests {
 		Play.Run(1);
 		Assert.Equal(3, NPC_LineAI.numInLine);
 		Play.Run(28 * 60 + 5);
-		Assert.True(InfoCarrier.GetInstance().freeMcGugffin);
+		Assert.True(InfoCarrier.GetInstance().freeMcGuffin);
 	}
 
 	[Fact]
