@@ -273,7 +273,7 @@ public class BattleField : MonoBehaviour {
 		{
 			Object[] npcs = FindObjectsOfType(typeof(NPC));
 			// Threat 3 with 20 NPCs gives floor(0.3 * 20) = 6 NPCs killed.
-			int npcsKill = Mathf.FloorToInt(InfoCarrier.GetInstance().threatLevel / 10.0f * (float)npcs.Length);
+			int npcsKill = Mathf.FloorToInt(InfoCarrier.GetInstance().threatLevel / 10.0f * npcs.Length);
 			for(int i = 0; i < npcsKill && i < npcs.Length; i ++)
 			{
 				Debug.Log("Kill Some NPCs! " + npcsKill);

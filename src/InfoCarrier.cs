@@ -60,7 +60,7 @@ public class InfoCarrier : MonoBehaviour
         if(instance == null)
         {
             GameObject go = new GameObject("InfoCarrier");
-            instance = (InfoCarrier)go.AddComponent(typeof(InfoCarrier));
+            instance = go.AddComponent<InfoCarrier>();
         }
         
 	return instance;

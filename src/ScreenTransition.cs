@@ -17,8 +17,8 @@ public class ScreenTransition : MonoBehaviour
         myRender = this.renderer;
 
         // Registers this edge with the camera controller on HeroFollower.
-        GameObject f = GameObject.Find("HeroFollower");
-        ((CameraController)f.GetComponent(typeof(CameraController))).RegisterEdgeRenderers(this.renderer);
+        GameObject follower = GameObject.Find("HeroFollower");
+        follower.GetComponent<CameraController>().RegisterEdgeRenderers(this.renderer);
     }
     
     // Update is called once per frame
