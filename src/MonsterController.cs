@@ -36,17 +36,17 @@ public class MonsterController : MonoBehaviour {
 		
 		spawnCount++;
 
-		Vector3 cameraPosition = Vector3.zero;
+		Vector3 spawnPosition = Vector3.zero;
 		// Alternates sides: even counts appear 2 units past the left edge, odd past the right; y
 		// is random in [-2, 0].
 		if (spawnCount%2 == 0) {
-			cameraPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0f));
-			cameraPosition = new Vector3(cameraPosition.x-2, -2f+Random.value*2f, 0f);
+			spawnPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0f));
+			spawnPosition = new Vector3(spawnPosition.x-2, -2f+Random.value*2f, 0f);
 		} else {
-			cameraPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0f));
-			cameraPosition = new Vector3(cameraPosition.x+2, -2f+Random.value*2f, 0f);
+			spawnPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0f));
+			spawnPosition = new Vector3(spawnPosition.x+2, -2f+Random.value*2f, 0f);
 		}
-		Character newMonster = Instantiate(Random.Range(0, 2)!=0?monsterVaginaPrefab:monsterPenisPrefab, cameraPosition, Quaternion.identity) as Character;
+		Instantiate(Random.Range(0, 2)!=0?monsterVaginaPrefab:monsterPenisPrefab, spawnPosition, Quaternion.identity);
 	}
 	
 	/// <summary>
