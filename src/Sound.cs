@@ -191,7 +191,7 @@ public class Sound : MonoBehaviour
 			{
 				// The step is clamped to 0.0333–0.045 per frame, so fade speed follows the frame
 				// count rather than time.
-				music.volume = music.volume = music.volume -  Mathf.Clamp(Time.deltaTime * 0.5f, 0.0333f, 0.045f);
+				music.volume = music.volume -  Mathf.Clamp(Time.deltaTime * 0.5f, 0.0333f, 0.045f);
 				if(music.volume <= 0.01f)
 					music.Stop();
 			}
