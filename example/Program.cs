@@ -51,7 +51,8 @@ public static class Program {
 			return status;
 		}
 		Character character = hero.GetComponent<Character>();
-		Vector2 cell = hero.GetComponent<Sprite>().lowerLeftPixel;
+		Sprite sprite = hero.GetComponent<Sprite>();
+		Vector2 cell = sprite.lowerLeftPixel;
 		InfoCarrier info = InfoCarrier.GetInstance();
 		int standing = 0;
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(Character))) {
@@ -68,7 +69,7 @@ public static class Program {
 		AudioSource music = Sound.GetInstance().GetComponent<AudioSource>();
 		status += string.Format(" hero=({0:F2},{1:F2}) health={2} {3} facing={4} cell=({5},{6})",
 		                        character.x, character.y, character.health, character.actionState,
-		                        character.facingDirection, cell.x / 256, cell.y / 256);
+		                        character.facingDirection, cell.x / sprite.pixelDimensions.x, cell.y / sprite.pixelDimensions.y);
 		status += string.Format(" threat={0} jostles={1} bread={2}/free={3} characters={4} title={5}",
 		                        info.threatLevel, info.jostleCount, info.gotMcGuffin ? "taken" : "no",
 		                        info.freeMcGuffin ? "yes" : "no", standing, title);

@@ -14,8 +14,8 @@ public class JobTests {
 	}
 
 	static Vector2 Cell(Character character) {
-		Vector2 pixel = character.GetComponent<Sprite>().lowerLeftPixel;
-		return new Vector2(pixel.x / 256, pixel.y / 256);
+		Sprite sprite = character.GetComponent<Sprite>();
+		return new Vector2(sprite.lowerLeftPixel.x / sprite.pixelDimensions.x, sprite.lowerLeftPixel.y / sprite.pixelDimensions.y);
 	}
 
 	/// <summary>
